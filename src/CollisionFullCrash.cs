@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Breaks the pyramid into shards when it hits hard enough.
+/// </summary>
+public class CollisionFullCrash : MonoBehaviour {
+
+	public float minForce;
+	public CrashFull TransEvents;
+	ShotCentre pyramideIndex;
+	[HideInInspector]
+	public bool CanCrash = true;
+
+	void Start () {
+		pyramideIndex = GameObject.Find("Main Camera").GetComponent<ShotCentre>();
+	}
+
+	
+	void OnCollisionEnter(Collision other) {
+		
+		// Signed sum of velocity parts, not speed: (3,-3,0) gives 0 and will not break.
+		float force = GetComponent<Rigidbody>().velocity.x + 
+			GetComponent<Rigidbody>().velocity.y +
+				GetComponent<Rigidbody>().velocity.z;
+
+		
+		if (force < 0){ force *= -1; }
+		
+		if (force > minForce){
+			TransEvents.Is_pyramide = false;
+			TransEvents.CrashToShards(pyramideIndex.pyramide_index, pyramideIndex);
+			if (CanCrash){
+		// CanCrash limits only the sound; the break happens anyway.
+		TransEvents.BaseComponent.ListenerOf.GetComponent<CrashFull>().StartCoroutine("SoundPlay");
+			}
+		}
+	}
+
+}

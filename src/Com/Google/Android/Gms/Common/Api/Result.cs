@@ -1,0 +1,10 @@
+namespace Com.Google.Android.Gms.Common.Api
+{
+	/// <summary>
+	/// Every result type exposes its status through getStatus.
+	/// </summary>
+	public interface Result
+	{
+		Com.Google.Android.Gms.Common.Api.Status getStatus();
+	}
+}
