@@ -39,6 +39,15 @@ public class AudioCentre : MonoBehaviour
 	[HideInInspector] public int mode;
 
 	/// <summary>
+	/// The values of mode: Standart gives normal clips, Echo gives echo clips.
+	/// </summary>
+	public static class Mode
+	{
+		public const int Standart = 0;
+		public const int Echo = 1;
+	}
+
+	/// <summary>
 	/// Maps event numbers 1 to 10 to clips; any other index returns null.
 	/// </summary>
 	public AudioClip ReturnAudioClip(int index)

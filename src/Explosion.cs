@@ -84,9 +84,7 @@ public class Explosion : MonoBehaviour
         // test.
         yield return null;
 
-        // Multiplies the field itself, so each call compounds the force on top of the previous
-        // ones.
-        ExplosionForce *= force_index;
+        float force = ExplosionForce * force_index;
 
         float r = 0;
 
@@ -127,7 +125,7 @@ public class Explosion : MonoBehaviour
 
                 rb.angularVelocity = new Vector3(RandomRot.x * Multi_radius, RandomRot.y* Multi_radius, RandomRot.z* Multi_radius);
 
-                rb.AddExplosionForce(ExplosionForce * Multi_radius, transform.position, r, 0, ForceMode.Impulse);
+                rb.AddExplosionForce(force * Multi_radius, transform.position, r, 0, ForceMode.Impulse);
             }
         }
 
@@ -143,7 +141,7 @@ public class Explosion : MonoBehaviour
 
                 // Radius 0 with upward modifier 1 gives a lift without distance falloff, and the
                 // forward kick after it throws the body ahead.
-                rb.AddExplosionForce(ExplosionForce, transform.position, 0, 1f, ForceMode.Impulse);
+                rb.AddExplosionForce(force, transform.position, 0, 1f, ForceMode.Impulse);
 
                 rb.velocity = rb.velocity + new Vector3(0, 0, Random.Range(5.7f, 10.7f));
             }
