@@ -359,7 +359,8 @@ static class Program
 		Add<HingeJoint>(end);
 		RopeSystem ropeSystem = Add<RopeSystem>(rope);
 		ropeSystem.LineOfRope = Add<LineRenderer>(rope);
-		ropeSystem.CountOfJoints = 4;
+		int links = 4;
+		ropeSystem.CountOfJoints = links;
 		ropeSystem.BeginJoint = begin;
 		ropeSystem.InsidePivot = end.transform;
 
@@ -370,7 +371,12 @@ static class Program
 		next.NextModule = module2;
 
 		GameObject lost = platform.Pyramide_on_this.transform.parent.gameObject;
+		Transform flare = GameObject.Find("Flare").transform;
+		Image overlay = tutorial.GetComponent<Image>();
 		Watch(() => valveSound.volume == 0.5f, () => "Valve spins at 1 rad/s: volume and pitch 0.5");
+		Watch(() => ropeSystem.LineOfRope.GetPosition(1).y > 0, () => string.Format("Rope hangs {0} links from its begin to its pivot, line drawn through them", links));
+		Watch(() => flare.eulerAngles.y != 0, () => "Flare in view turns to face the camera");
+		Watch(() => overlay.color.a >= 1, () => "Tutorial overlay shows its first hint");
 		Watch(() => hint == null, () => "Hint reached: faded out and removed");
 		Watch(() => ahead == null, () => string.Format("Pyramid breaks into shards: {0}s, {1} s left", Shown(run.Text_of_add), run._Time));
 		Watch(() => target.GetComponent<Rigidbody>().velocity.z > 0, () => string.Format("Obstacle shot and thrown away: {0}s, {1} s left", Shown(run.Text_of_del), run._Time));
