@@ -161,15 +161,15 @@ namespace UnityEngine
 			}
 			List<Collider> all = Colliders();
 			Vector3[] at = all.Select(c => c.transform.position).ToArray();
+			Rigidbody[] bodies = all.Select(c => c.attachedRigidbody).ToArray();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 			{
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody body = a.attachedRigidbody;
 					Vector3 gap = at[i] - at[j], reach = a.half + b.half;
-					if (body != null && body == b.attachedRigidbody || Math.Abs(gap.x) >= reach.x || Math.Abs(gap.y) >= reach.y || Math.Abs(gap.z) >= reach.z) { continue; }
+					if (bodies[i] != null && bodies[i] == bodies[j] || Math.Abs(gap.x) >= reach.x || Math.Abs(gap.y) >= reach.y || Math.Abs(gap.z) >= reach.z) { continue; }
 					now.Add((a, b));
 					if (contacts.Contains((a, b)) || !a.enabled || !b.enabled) { continue; }
 					if (a.isTrigger || b.isTrigger)
