@@ -406,8 +406,12 @@ public class BaseSystem : MonoBehaviour
 
                     Info_text_ms.rectTransform.anchoredPosition = new Vector2(Info_text_s.rectTransform.anchoredPosition.x + 22 + _Time.ToString().Length * 10, Info_text_ms.rectTransform.anchoredPosition.y);
 
-			    Music_of.GetComponent<Animation>().Play("UI Time is up");
-				time_up = 1;
+			    // A fatal hit has already set time_up, so its time-up effects run once.
+			    if (time_up == 0)
+			    {
+				    Music_of.GetComponent<Animation>().Play("UI Time is up");
+				    time_up = 1;
+			    }
 		    }
 		}
 	}
@@ -505,7 +509,7 @@ public class BaseSystem : MonoBehaviour
     {
         if (other.gameObject.tag == "ShotOther"||other.gameObject.tag == "ShotPod"||other.gameObject.tag == "OnlyShot"||other.gameObject.tag == "ShotPendulumn" || other.gameObject.tag == "ShotPendulumnZ")
         {
-		    if (!TimeCollision)
+		    if (!TimeCollision && time_up == 0 && !finished)
 		    {
 			    TimeCollision = true;
 
@@ -573,6 +577,8 @@ public class BaseSystem : MonoBehaviour
             // three are over. A stop sets reserve to -1 so the Z angle is left as it was.
             if (!finished || _Time > 0 || Current_speed > 0)
             {
+                speed = sSpeed;
+
                 if (reserve >= 355)
                 {
                     n = 360 - (int)reserve;
@@ -584,6 +590,7 @@ public class BaseSystem : MonoBehaviour
                 if (reserve <= 5)
                 {
                     n = (int)reserve;
+                    if (n == 0) { n = 1; }
 
                     speed = sSpeed * (n / 5f) ;
                 }

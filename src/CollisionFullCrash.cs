@@ -18,10 +18,10 @@ public class CollisionFullCrash : MonoBehaviour {
 	
 	void OnCollisionEnter(Collision other) {
 		
-		// Signed sum of velocity parts, not speed: (3,-3,0) gives 0 and will not break.
-		float force = GetComponent<Rigidbody>().velocity.x + 
-			GetComponent<Rigidbody>().velocity.y +
-				GetComponent<Rigidbody>().velocity.z;
+		// Sum of the velocity parts' sizes, so (3,-3,0) gives 6.
+		float force = Mathf.Abs(GetComponent<Rigidbody>().velocity.x) + 
+			Mathf.Abs(GetComponent<Rigidbody>().velocity.y) +
+				Mathf.Abs(GetComponent<Rigidbody>().velocity.z);
 
 		
 		if (force < 0){ force *= -1; }

@@ -10,6 +10,7 @@ public class LevelTouch : MonoBehaviour {
 	private bool StartCan;
 	private Vector2 TouchedPos;
 	private float MaxMagnitude;
+	private Coroutine PressTimer;
 
 	void Start () {
 		// From here on the field holds pixels, not a fraction; for example, 0.05 on a 1080-wide
@@ -31,11 +32,12 @@ public class LevelTouch : MonoBehaviour {
 		if(StartCan){
 		CanGo = true;}
 		TouchedPos = Input.mousePosition;
-		StartCoroutine (awaitof());
+		if (PressTimer != null) { StopCoroutine (PressTimer); }
+		PressTimer = StartCoroutine (awaitof());
 	}
 
 	/// <summary>
-	/// Every press starts its own timer, so an earlier timer can clear CanGo during a later press.
+	/// Each press stops the last press's timer and starts its own.
 	/// </summary>
 	IEnumerator awaitof()
 	{

@@ -40,18 +40,21 @@ public class MoveCamera : MonoBehaviour {
 			oldDelta = newDelta;
 			OldPoint = Input.mousePosition.x;
 		} else {
-			// Inertia shrinks by 7% each fixed step until it falls below 1% of the released delta.
+			// Inertia shrinks by 7% each fixed step until it falls below 1% of the released delta,
+			// then stops.
 			if(oldDelta>0)
 			{
 				if(oldDelta > SavedDelta*0.01f)
 				{
 					oldDelta = oldDelta * 0.93f;
 				}
+				else { oldDelta = 0; }
 			}else
 			if(oldDelta < SavedDelta*0.01f)
 			{
 				oldDelta = oldDelta * 0.93f;
 			}
+			else { oldDelta = 0; }
 			CameraTransform.position = CameraTransform.position + new Vector3(-oldDelta, 0 , 0);
 		}
 		if (!Move) {

@@ -16,6 +16,8 @@ public class ResetPyramide : MonoBehaviour {
 			shar.localPosition = new Vector3(0, 0, 0);
 			shar.localEulerAngles = new Vector3(0, 0, 0);
 		}
+		// A reset restarts the 5 seconds.
+		StopAllCoroutines();
 		StartCoroutine(Physics_false());
 	}
 

@@ -39,9 +39,9 @@ public class SoundCollision : MonoBehaviour {
 			// once.
 			if (!play){
 				play = true;
-				float force = GetComponent<Rigidbody>().velocity.x +
-					GetComponent<Rigidbody>().velocity.y +
-						GetComponent<Rigidbody>().velocity.z;
+				float force = Mathf.Abs(GetComponent<Rigidbody>().velocity.x) +
+					Mathf.Abs(GetComponent<Rigidbody>().velocity.y) +
+						Mathf.Abs(GetComponent<Rigidbody>().velocity.z);
 
 					if (force < 0) { force *= -1; }
 					GetComponent<AudioSource>().pitch = Random.Range(0.5f, 1.5f);

@@ -17,8 +17,8 @@ public class SoundValve : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		relativeTrque = ComponentOf.angularVelocity.y;
-		// Negative spin gives negative pitch, which plays the clip backward.
+		// Either way of spinning sounds the same.
+		relativeTrque = Mathf.Abs(ComponentOf.angularVelocity.y);
 		if (relativeTrque < 2){
 			ComponentSource.volume = relativeTrque / 2;
 			ComponentSource.pitch = relativeTrque / 2;

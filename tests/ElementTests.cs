@@ -106,7 +106,7 @@ public class ElementTests
 			audio.Slab_normal = new AudioClip { name = "Slab" };
 			audio.Pod_normal = new AudioClip { name = "Pod" };
 			GameObject s = Host.Obj("Slab", null, 5, 2);
-			s.AddComponent<Rigidbody>().velocity = new Vector3(0, -5, 0);
+			s.AddComponent<Rigidbody>().velocity = new Vector3(1, -4, 0);
 			Host.Box(s);
 			slab = s.AddComponent<AudioSource>();
 			SoundCollision hit = s.AddComponent<SoundCollision>();

@@ -287,7 +287,7 @@ public class MenuTests
 		Host.Step(10);
 		Assert.True(cam.position.x > 8);
 		Host.Step(300);
-		Assert.InRange(cam.position.x, 10, 10.05f);
+		Assert.Equal(10, cam.position.x, 3);
 		cam.position = new Vector3(14, 0, 0);
 		mover.TouchStart();
 		Input.mousePosition.x -= 50;

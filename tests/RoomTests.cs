@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,7 +10,11 @@ public class RoomTests
 	public void TheRunMovesOnCountsDownAndAtTimeUpSlowsSavesAndShowsTheAd()
 	{
 		Room room = null;
-		Host.Load(() => room = new Room(3));
+		Host.Load(() =>
+		{
+			room = new Room(3);
+			room.Obstacle("ShotOther", 0, 0, 13);
+		});
 		Host.Step(40);
 		Assert.Equal(0.07f * 41, room.cam.transform.position.z, 3);
 		Assert.Equal(room.run.Distance_current / 1000, GameObject.Find("Way").GetComponent<Image>().fillAmount);
@@ -21,8 +26,10 @@ public class RoomTests
 		Assert.True(room.rig.IsPlaying("CameraTimeUp"));
 		Assert.Equal((int)room.run.Distance_current, PlayerPrefs.GetInt("Room1D"));
 		float speed = room.run.Current_speed;
-		Host.Step(10);
+		said += Host.Output(() => Host.Step(60));
 		Assert.True(room.run.Current_speed < speed * 0.9f);
+		Assert.Single(Regex.Matches(said, "interstitial"));
+		Assert.False(room.rig.IsPlaying("CameraTimeUpColl"));
 	}
 
 	[Fact]
@@ -162,14 +169,14 @@ public class RoomTests
 		Assert.True(GameObject.Find("Lose Pyramide").GetComponent<Animation>().IsPlaying("UI Lose Pyramide"));
 		Assert.True(room.listener.GetComponent<AudioSource>().isPlaying);
 		Rigidbody body = hit.GetComponent<Rigidbody>();
-		body.velocity = new Vector3(3, -3, 0);
+		body.velocity = new Vector3(2, -2, 0);
 		GameObject rock = Host.Obj("Rock", null, 5, 5, 10);
 		Host.Box(rock);
 		Host.Step(1);
 		Assert.True(hit.GetComponent<MeshRenderer>().enabled);
 		rock.transform.position = new Vector3(50, 0, 0);
 		Host.Step(1);
-		body.velocity = new Vector3(0, 0, 6);
+		body.velocity = new Vector3(3, -3, 0);
 		rock.transform.position = new Vector3(5, 5, 10);
 		Host.Step(1);
 		Assert.False(hit.GetComponent<MeshRenderer>().enabled);
@@ -207,7 +214,8 @@ public class RoomTests
 		Assert.Equal(54, room.run._Time);
 		Host.Step(64);
 		room.run._Time = 5;
-		Host.Step(30);
+		string said = Host.Output(() => Host.Step(130));
+		Assert.Single(Regex.Matches(said, "interstitial"));
 		Assert.True(room.run._Time <= 0);
 		Assert.True(room.rig.IsPlaying("CameraTimeUpColl"));
 		Assert.False(GameObject.Find("Pause").GetComponent<Image>().raycastTarget);

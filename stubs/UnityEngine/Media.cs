@@ -25,6 +25,11 @@ namespace UnityEngine
 		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 	}
 
+	public static class Mathf
+	{
+		public static float Abs(float f) { return Math.Abs(f); }
+	}
+
 	public struct Color
 	{
 		public float r, g, b, a;
