@@ -24,7 +24,6 @@ public class CollisionFullCrash : MonoBehaviour {
 				Mathf.Abs(GetComponent<Rigidbody>().velocity.z);
 
 		
-		if (force < 0){ force *= -1; }
 		
 		if (force > minForce){
 			TransEvents.Is_pyramide = false;

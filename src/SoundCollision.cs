@@ -43,7 +43,6 @@ public class SoundCollision : MonoBehaviour {
 					Mathf.Abs(GetComponent<Rigidbody>().velocity.y) +
 						Mathf.Abs(GetComponent<Rigidbody>().velocity.z);
 
-					if (force < 0) { force *= -1; }
 					GetComponent<AudioSource>().pitch = Random.Range(0.5f, 1.5f);
 					// Volume scales linearly: force 5 with Max_force 10 and Convertation_force 1
 					// gives 0.5.
